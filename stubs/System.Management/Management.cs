@@ -66,21 +66,25 @@ namespace System.Management
     public class ManagementClass
     {
         private readonly string _className;
+        private List<KeyValuePair<string, object>> _values;
 
         public ManagementClass(string path)
         {
             _className = path;
         }
 
+        // Read once for both the class definition and its instance.
+        private List<KeyValuePair<string, object>> Values => _values ?? (_values = Machine.Read(_className));
+
         // The class definition: every property name, with no value.
         public PropertyDataCollection Properties =>
-            new PropertyDataCollection(Machine.Read(_className).Select(p => new PropertyData(p.Key, null)));
+            new PropertyDataCollection(Values.Select(p => new PropertyData(p.Key, null)));
 
         // This machine is the one instance of each class.
         public ManagementObjectCollection GetInstances() =>
             new ManagementObjectCollection(new List<ManagementObject>
             {
-                new ManagementObject(new PropertyDataCollection(Machine.Read(_className).Select(p => new PropertyData(p.Key, p.Value))))
+                new ManagementObject(new PropertyDataCollection(Values.Select(p => new PropertyData(p.Key, p.Value))))
             });
     }
 
