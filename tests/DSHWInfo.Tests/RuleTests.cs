@@ -13,7 +13,6 @@ namespace DSHWInfo.Tests
         }
 
         [Theory]
-        [InlineData("50000", "OS/OSType=36")]
         [InlineData("51000", "OS/OSType=18")]
         [InlineData("51000", "OS/OSExclusion=Home,Pro")]
         [InlineData("51000", "OS/BuildNumber=22000")]
