@@ -47,6 +47,12 @@ namespace DSHWInfo
                                 if (System.IO.File.Exists(Application.StartupPath + "\\DSHWConfig.xml") == true)
                                 {
                                     ReadXMLConfig();
+                                    // ReadXMLConfig swallows its errors: a file it could not read
+                                    // is a reading error, answered with -4 below.
+                                    if (_bCfgLoaded == false)
+                                    {
+                                        throw new System.IO.InvalidDataException("DSHWConfig.xml");
+                                    }
                                     _sysDT.Clear();
                                     GetHWData();
                                     finalscore = EvalueateSystem(); //retorna il finalscore per exit code
@@ -310,7 +316,7 @@ namespace DSHWInfo
         private void GetInfoBtn_Click(object sender, EventArgs e)
         {
             // The config file is re-read on every click. If it is gone after a successful load,
-            // the earlier table is still used, because _bCfgLoaded is never set back to false.
+            // the earlier table is still used: only a failed read sets _bCfgLoaded back to false.
             _sysDT.Clear();
             label1.Text = "";
             finalscore = 50000;
@@ -747,12 +753,12 @@ namespace DSHWInfo
                 _configDT = new DataTable(); //Rileggo il file XML ad ogni esecuzione
                 _configDT.ReadXml(Application.StartupPath + "\\DSHWConfig.xml");
                 // This is reached only if ReadXml succeeds. A failed read leaves an empty table
-                // and the previous flag value.
+                // and clears the flag, so nothing is evaluated against it.
                 _bCfgLoaded = true;
             }
             catch(Exception)
             {
-
+                _bCfgLoaded = false;
             }
         }
 
