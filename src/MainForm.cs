@@ -832,14 +832,14 @@ namespace DSHWInfo
             {
                 // pubica il file in excel
                 DSExcelClass dSExcel = new DSExcelClass();
-                // The success message is shown only if the export call does not throw. Any error
-                // is swallowed without a message.
+                // The success message is shown only if the export call does not throw. An error
+                // is shown instead.
                 dSExcel.ExportDataTableToExcel(ConvertDataGridView2Datatable(infoGridView), "sysExcel.xlsx");
                 MessageBox.Show("Export in excel completed", "MESSAGE");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show("Export in excel failed: " + ex.Message, "ERROR");
             }
         }
 
