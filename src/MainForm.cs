@@ -412,7 +412,7 @@ namespace DSHWInfo
 
                         for (int i = 0; i < substrings.Length; i++)
                         {
-                            if (DRows[0]["Valore"].ToString().Contains(substrings[i].ToString()) == true)
+                            if (DRows[0]["Valore"].ToString().Contains(substrings[i]) == true)
                             {
                                 _retCode[0] = 1;
                                 _sysDT.Rows[_sysDT.Rows.IndexOf(DRows[0])]["Riferimento"] = DConfigRows[0]["Valore"].ToString();
@@ -464,7 +464,7 @@ namespace DSHWInfo
 
                     for (int i = 0; i < substrings.Length; i++)
                     {
-                        if (DRows[0]["Valore"].ToString().Contains(substrings[i].ToString()) == true)
+                        if (DRows[0]["Valore"].ToString().Contains(substrings[i]) == true)
                         {
                             // ho trovato l'architettura bene quindi esco cancello il riferimento (può essere 
                             // incluso in evento di trovato senza errore statura diversa).
@@ -548,7 +548,7 @@ namespace DSHWInfo
 
                         for (int i = 0; i < substrings.Length; i++)
                         {
-                            if (DRows[0]["Valore"].ToString().Contains(substrings[i].ToString()) == true)
+                            if (DRows[0]["Valore"].ToString().Contains(substrings[i]) == true)
                             {
                                 _retCode[2] = 1;
                                 _sysDT.Rows[_sysDT.Rows.IndexOf(DRows[0])]["Riferimento"] = DConfigRows[0]["Valore"].ToString();
@@ -579,7 +579,7 @@ namespace DSHWInfo
 
                             for (int i = 0; i < substrings.Length; i++)
                             {
-                                if (DRows[0]["Valore"].ToString().Contains(substrings[i].ToString()) == true)
+                                if (DRows[0]["Valore"].ToString().Contains(substrings[i]) == true)
                                 {
                                     _retCode[2] = 0;
                                     _sysDT.Rows[_sysDT.Rows.IndexOf(DRows[0])]["Riferimento"] = DBNull.Value;
@@ -610,7 +610,7 @@ namespace DSHWInfo
                             // There is no break here, so every matching entry rewrites the same
                             // flag and reference. The result is the same as stopping at the first
                             // match.
-                            if (DRows[0]["Valore"].ToString().Contains(substrings[i].ToString()) == true)
+                            if (DRows[0]["Valore"].ToString().Contains(substrings[i]) == true)
                             {
                                 _retCode[2] = 1;
                                 _sysDT.Rows[_sysDT.Rows.IndexOf(DRows[0])]["Riferimento"] = DConfigRows[0]["Valore"].ToString();
@@ -636,7 +636,7 @@ namespace DSHWInfo
 
                             for (int i = 0; i < substrings.Length; i++)
                             {
-                                if (DRows[0]["Valore"].ToString().Contains(substrings[i].ToString()) == true)
+                                if (DRows[0]["Valore"].ToString().Contains(substrings[i]) == true)
                                 {
                                     _retCode[2] = 0;
                                     _sysDT.Rows[_sysDT.Rows.IndexOf(DRows[0])]["Riferimento"] = DBNull.Value;
@@ -813,7 +813,7 @@ namespace DSHWInfo
                 // Load creating a new table would not.
                 if (ckbSoloDifferenze.Checked == true)
                 {
-                    _sysDT.DefaultView.RowFilter = string.Format("Riferimento is not null");
+                    _sysDT.DefaultView.RowFilter = "Riferimento is not null";
                 }
                 else
                 {
