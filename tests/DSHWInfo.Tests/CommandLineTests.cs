@@ -8,17 +8,17 @@ namespace DSHWInfo.Tests
     // DSHWInfo.exe run as a user runs it, in a folder of its own beside the config the test wrote.
     public class CommandLineTests
     {
-        public CommandLineTests() => Made.Machine();
+        public CommandLineTests() => TestSetup.Machine();
 
         // A Linux shell sees only the low 8 bits of the exit code.
         static int Run(string argument, params string[] config)
         {
-            string folder = Made.Folder();
+            string folder = TestSetup.Folder();
             foreach (string file in Directory.GetFiles(Application.StartupPath))
                 if (file.EndsWith(".dll") || file.EndsWith("DSHWInfo.exe"))
                     File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             if (config != null)
-                Made.Config(folder, config);
+                TestSetup.Config(folder, config);
             var start = new ProcessStartInfo("mono", "DSHWInfo.exe " + argument) { WorkingDirectory = folder, UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process process = Process.Start(start))

@@ -9,20 +9,20 @@ using Xunit;
 
 namespace DSHWInfo.Tests
 {
-    public class JobTests
+    public class MainFormTests
     {
-        public JobTests() => Made.Machine();
+        public MainFormTests() => TestSetup.Machine();
 
-        static List<DataGridViewRow> Rows(MainForm form) => Made.Grid(form).Rows.Cast<DataGridViewRow>().ToList();
+        static List<DataGridViewRow> Rows(MainForm form) => TestSetup.Grid(form).Rows.Cast<DataGridViewRow>().ToList();
 
         static string Cell(DataGridViewRow row, string column) => Convert.ToString(row.Cells[column].Value);
 
         [Fact]
         public void ScanWithoutConfigFillsTheGridAndSaysNoCodeCanBeGiven()
         {
-            using (MainForm form = Made.Scan(null))
+            using (MainForm form = TestSetup.Scan(null))
             {
-                Assert.Equal("File DSHWConfig.xml non trovato. Impossibile dare un codice di uscita", Made.Label(form));
+                Assert.Equal("File DSHWConfig.xml non trovato. Impossibile dare un codice di uscita", TestSetup.Label(form));
                 var rows = Rows(form).Select(r => Cell(r, "Gruppo") + "/" + Cell(r, "Nome") + "=" + Cell(r, "Valore")).ToList();
                 Assert.Contains("CPU/Name=Intel(R) Core(TM) i5-8250U CPU @ 1.60GHz", rows);
                 Assert.Contains("OS/Caption=Microsoft Windows 10 Pro", rows);
@@ -34,11 +34,11 @@ namespace DSHWInfo.Tests
         [Fact]
         public void ScanWithConfigGivesTheCodeAndMarksTheShortfall()
         {
-            using (MainForm form = Made.Scan("OS/TotalVisibleMemorySize=16000000"))
+            using (MainForm form = TestSetup.Scan("OS/TotalVisibleMemorySize=16000000"))
             {
                 Application.DoEvents();
 
-                Assert.Equal("ANALISI COMPLETATA - Codice restituito: 50100", Made.Label(form));
+                Assert.Equal("ANALISI COMPLETATA - Codice restituito: 50100", TestSetup.Label(form));
                 DataGridViewRow shortfall = Assert.Single(Rows(form), r => Cell(r, "Riferimento") != "");
                 Assert.Equal("TotalVisibleMemorySize", Cell(shortfall, "Nome"));
                 Assert.Equal("16000000", Cell(shortfall, "Riferimento"));
@@ -50,7 +50,7 @@ namespace DSHWInfo.Tests
         [Fact]
         public void SoloDifferenzeShowsOnlyTheShortfallsThenAllRowsAgain()
         {
-            using (MainForm form = Made.Scan("OS/TotalVisibleMemorySize=16000000", "CPU/L2CacheSize=2048"))
+            using (MainForm form = TestSetup.Scan("OS/TotalVisibleMemorySize=16000000", "CPU/L2CacheSize=2048"))
             {
                 int all = Rows(form).Count;
                 var box = (CheckBox)form.Controls["ckbSoloDifferenze"];
@@ -80,7 +80,7 @@ namespace DSHWInfo.Tests
                 }
             };
             closer.Start();
-            using (MainForm form = Made.Scan("OS/TotalVisibleMemorySize=16000000"))
+            using (MainForm form = TestSetup.Scan("OS/TotalVisibleMemorySize=16000000"))
             {
                 var export = (Button)form.Controls["XlsxExportBtn"];
                 ((CheckBox)form.Controls["ckbSoloDifferenze"]).Checked = true;

@@ -8,8 +8,8 @@ namespace DSHWInfo.Tests
     {
         static string Code(params string[] config)
         {
-            using (MainForm form = Made.Scan(config))
-                return Made.Label(form).Split(' ').Last();
+            using (MainForm form = TestSetup.Scan(config))
+                return TestSetup.Label(form).Split(' ').Last();
         }
 
         [Theory]
@@ -24,7 +24,7 @@ namespace DSHWInfo.Tests
         [InlineData("50001", "VIDEO/CurrentVerticalResolution=2160")]
         public void EachDigitIsSetByItsOwnShortfall(string code, string setting)
         {
-            Made.Machine();
+            TestSetup.Machine();
             Assert.Equal(code, Code(setting));
         }
 
@@ -34,7 +34,7 @@ namespace DSHWInfo.Tests
         public void CoresAreCheckedOnlyWithoutLogicalProcessors(int processors, string code)
         {
             // The made CPU has 4 cores, below the config's 8 NumberOfCores.
-            Made.Machine(processors: processors);
+            TestSetup.Machine(processors: processors);
             Assert.Equal(code, Code());
         }
 
@@ -46,7 +46,7 @@ namespace DSHWInfo.Tests
         [InlineData("AuthenticAMD", "Intel(R) Celeron(R) J4125 CPU @ 2.00GHz", "50000")]
         public void ExclusionsApplyToTheirManufacturerAndInclusionsUndoThem(string vendor, string model, string code)
         {
-            Made.Machine(vendor, model);
+            TestSetup.Machine(vendor, model);
             Assert.Equal(code, Code());
         }
 
@@ -56,14 +56,14 @@ namespace DSHWInfo.Tests
         public void SwappedResolutionsPassOnlyWhenChecked(string check, string code)
         {
             // The test command's screen is 1080x1920.
-            Made.Machine();
+            TestSetup.Machine();
             Assert.Equal(code, Code("VIDEO/CurrentHorizontalResolution=1920", "VIDEO/CurrentVerticalResolution=1080", "VIDEO/CheckRisoluzioniScambiate=" + check));
         }
 
         [Fact]
         public void NonNumericValueGivesZero()
         {
-            Made.Machine();
+            TestSetup.Machine();
             Assert.Equal("0", Code("CPU/L2CacheSize=1MB"));
         }
     }

@@ -9,7 +9,7 @@ namespace DSHWInfo.Tests
 {
     // A made machine for the WMI stand-in and a config that it passes, so that no test depends
     // on the machine it runs on (the screen is the test command's Xvfb screen, 1080x1920).
-    static class Made
+    static class TestSetup
     {
         static readonly string[] PassingConfig =
         {
